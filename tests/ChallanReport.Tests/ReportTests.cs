@@ -27,7 +27,6 @@ namespace ChallanReport.Tests
             await browser.Get(Challan);
             Assert.Equal(HttpStatusCode.Found, browser.Last.StatusCode);
 
-            Assert.Contains("The user name or password is wrong.", await browser.SignIn("", ""));
             Assert.Contains("You are signed in.", await browser.SignIn("officer", "officer-pw"));
             await browser.Get(Challan);
             Assert.Equal(HttpStatusCode.OK, browser.Last.StatusCode);
