@@ -915,6 +915,7 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
             }
 
         }
+        dbobj.dbManager.Close();
 
 
         int itemid = 0;
@@ -968,6 +969,10 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
                     if (Convert.ToString(dsetsample.Tables[0].Rows[i]["ItemDescription"]) != "")
                     {
                         strspeciDesc = Convert.ToString(dsetsample.Tables[0].Rows[i]["ItemDescription"]);
+                    }
+                    else
+                    {
+                        strspeciDesc = "";
                     }
 
                     if (speciStatus == "Tested" && checkone == false)
@@ -1910,6 +1915,8 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
         dbobj.dbManager.AddParameters(14, "@OutParaTable", "inoutparam", "Output", 150);
         dateretreport = Convert.ToString(dbobj.dbManager.ExecuteScalar(CommandType.StoredProcedure, "sp_tbChallanItem"));
 
+        dbobj.dbManager.Close();
+        dbobj.dbManager.Dispose();
 
         return dateretreport;
     }
