@@ -19,7 +19,7 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
     AccessDB dbobj = new AccessDB(); 
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (Convert.ToString(Request.QueryString["ChallanID"]) != "")
+        if (Request.QueryString["ChallanID"] != "")
         {
             challanid = Convert.ToInt32(Request.QueryString["ChallanID"]);
 
@@ -318,12 +318,11 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
 
                     cell1.Align = "left";
                     cell1.Attributes.Add("class", "myReportFont");
-                    System.DateTime retdt = DateTime.Now;
 
                     cell1.Style.Add("font-weight", "bold");
                     if (datereport == "")
                     {
-                        cell1.InnerHtml = Convert.ToString(retdt.ToString("dd-MMM-yyyy"));
+                        cell1.InnerHtml = DateTime.Now.ToString("dd-MMM-yyyy");
                     }
                     else
                     {
@@ -434,7 +433,7 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
                     dbobj.dbManager.CreateParameters(11);
                     dbobj.dbManager.AddParameters(0, "@flag", 12, "Input");
                     dbobj.dbManager.AddParameters(1, "@TestID", "0", "Input");
-                    dbobj.dbManager.AddParameters(2, "@ItemID", Convert.ToInt32(itemid), "Input");
+                    dbobj.dbManager.AddParameters(2, "@ItemID", itemid, "Input");
                     dbobj.dbManager.AddParameters(3, "@ParaID", "0", "Input");
                     dbobj.dbManager.AddParameters(4, "@TestTypeID", "0", "Input");
                     dbobj.dbManager.AddParameters(5, "@SampleIterationNo", "0", "Input");
@@ -488,7 +487,7 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
                             {
                                 iTestTypeID = Convert.ToInt32(dset_sample.Tables[0].Rows[k]["TestTypeID"]);
                             }
-                            int iQuantity = Convert.ToInt32(getQuantity(itemid, iTestTypeID));
+                            int iQuantity = getQuantity(itemid, iTestTypeID);
                             strRemark = getTestRemark(testid, iTestTypeID);
 
                             rowxnew = new HtmlTableRow();
@@ -616,7 +615,7 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
                                 dbobj.dbManager.CreateParameters(11);
                                 dbobj.dbManager.AddParameters(0, "@flag", 11, "Input", 0);
                                 dbobj.dbManager.AddParameters(1, "@TestID", "0", "Input");
-                                dbobj.dbManager.AddParameters(2, "@ItemID", Convert.ToInt32(itemid), "Input", 0);
+                                dbobj.dbManager.AddParameters(2, "@ItemID", itemid, "Input", 0);
                                 dbobj.dbManager.AddParameters(3, "@ParaID", Convert.ToInt32(dsetresult.Tables[0].Rows[j]["ParaID"]), "Input", 0);
                                 dbobj.dbManager.AddParameters(4, "@TestTypeID", iTestTypeID, "Input", 0);
                                 dbobj.dbManager.AddParameters(5, "@SampleIterationNo", "0", "Input", 0);
@@ -657,7 +656,7 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
                                                     {
                                                         if (Convert.ToString(dsresult.Tables[0].Rows[l]["Result"]) != "")
                                                         {
-                                                            cell1c.InnerHtml = HttpUtility.HtmlEncode(Convert.ToString(dsresult.Tables[0].Rows[l]["Result"]).ToString());
+                                                            cell1c.InnerHtml = HttpUtility.HtmlEncode(Convert.ToString(dsresult.Tables[0].Rows[l]["Result"]));
                                                         }
                                                         else
                                                         {
@@ -669,7 +668,7 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
                                                 {
                                                     if (Convert.ToString(dsresult.Tables[0].Rows[l]["Result"]) != "")
                                                     {
-                                                        cell1c.InnerHtml = HttpUtility.HtmlEncode(Convert.ToString(dsresult.Tables[0].Rows[l]["Result"]).ToString());
+                                                        cell1c.InnerHtml = HttpUtility.HtmlEncode(Convert.ToString(dsresult.Tables[0].Rows[l]["Result"]));
                                                     }
                                                     else
                                                     {
@@ -1072,10 +1071,9 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
                     td = new HtmlTableCell();
                     td.Width = "25%";
                     td.Align = "left";
-                    System.DateTime retdt = DateTime.Now;
                     if (datereport == "")
                     {
-                        td.InnerHtml = Convert.ToString(retdt.ToString("dd-MMM-yyyy"));
+                        td.InnerHtml = DateTime.Now.ToString("dd-MMM-yyyy");
                     }
                     else
                     {
@@ -1292,7 +1290,7 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
 
 
 
-                                    iQuantity = Convert.ToInt32(getQuantity(itemid, iTestTypeID));
+                                    iQuantity = getQuantity(itemid, iTestTypeID);
 
                                      divtable = new HtmlTable();
                                     strRemark = getTestRemark(testid, iTestTypeID);
@@ -1432,11 +1430,11 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
                                     dbobj.dbManager.Open();
                                     dbobj.dbManager.CreateParameters(12);
                                     dbobj.dbManager.AddParameters(0, "@flag", 9, "Input", 0);
-                                    dbobj.dbManager.AddParameters(1, "@ParaID", Convert.ToInt32(itemid), "Input", 0);
+                                    dbobj.dbManager.AddParameters(1, "@ParaID", itemid, "Input", 0);
                                     dbobj.dbManager.AddParameters(2, "@ParaNm", "temp", "Input");
                                     dbobj.dbManager.AddParameters(3, "@ParaNomenclature", "temp", "Input");
                                     dbobj.dbManager.AddParameters(4, "@ParaDescription", "temp", "Input");
-                                    dbobj.dbManager.AddParameters(5, "@TestTypeID", Convert.ToInt32(iTestTypeID), "Input", 0);
+                                    dbobj.dbManager.AddParameters(5, "@TestTypeID", iTestTypeID, "Input", 0);
                                     dbobj.dbManager.AddParameters(6, "@Unit", "", "Input");
                                     dbobj.dbManager.AddParameters(7, "@ParaDataType", "", "Input");
                                     dbobj.dbManager.AddParameters(8, "@SetAsDefault", "0", "Input");
@@ -1463,9 +1461,9 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
                                         dbobj.dbManager.CreateParameters(11);
                                         dbobj.dbManager.AddParameters(0, "@flag", 11, "Input", 0);
                                         dbobj.dbManager.AddParameters(1, "@TestID", "0", "Input");
-                                        dbobj.dbManager.AddParameters(2, "@ItemID", Convert.ToInt32(itemid), "Input", 0);
+                                        dbobj.dbManager.AddParameters(2, "@ItemID", itemid, "Input", 0);
                                         dbobj.dbManager.AddParameters(3, "@ParaID", Convert.ToInt32(dsetresult.Tables[0].Rows[j]["ParaID"]), "Input", 0);
-                                        dbobj.dbManager.AddParameters(4, "@TestTypeID", Convert.ToInt32(iTestTypeID), "Input", 0);
+                                        dbobj.dbManager.AddParameters(4, "@TestTypeID", iTestTypeID, "Input", 0);
                                         dbobj.dbManager.AddParameters(5, "@SampleIterationNo", "0", "Input", 0);
                                         dbobj.dbManager.AddParameters(6, "@Result", "", "Input");
                                         dbobj.dbManager.AddParameters(7, "@Remark", "", "Input");
@@ -1504,7 +1502,7 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
                                                             {
                                                                 if (Convert.ToString(dsresult.Tables[0].Rows[l]["Result"]) != "")
                                                                 {
-                                                                    cell1c.InnerHtml = HttpUtility.HtmlEncode(Convert.ToString(dsresult.Tables[0].Rows[l]["Result"]).ToString());
+                                                                    cell1c.InnerHtml = HttpUtility.HtmlEncode(Convert.ToString(dsresult.Tables[0].Rows[l]["Result"]));
                                                                 }
                                                                 else
                                                                 {
@@ -1516,7 +1514,7 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
                                                         {
                                                             if (Convert.ToString(dsresult.Tables[0].Rows[l]["Result"]) != "")
                                                             {
-                                                                cell1c.InnerHtml = HttpUtility.HtmlEncode(Convert.ToString(dsresult.Tables[0].Rows[l]["Result"]).ToString());
+                                                                cell1c.InnerHtml = HttpUtility.HtmlEncode(Convert.ToString(dsresult.Tables[0].Rows[l]["Result"]));
                                                             }
                                                             else
                                                             {
@@ -1719,7 +1717,7 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
         dbobj.dbManager.AddParameters(0, "@flag", 3, "Input", 0);
         dbobj.dbManager.AddParameters(1, "@TestID", 0, "Input");
         dbobj.dbManager.AddParameters(2, "@TestedDate", System.DateTime.Now, "Input");
-        dbobj.dbManager.AddParameters(3, "@ItemID", Convert.ToInt32(ItemID), "Input", 0);
+        dbobj.dbManager.AddParameters(3, "@ItemID", ItemID, "Input", 0);
         dbobj.dbManager.AddParameters(4, "@Result", "", "Input");
         dbobj.dbManager.AddParameters(5, "@Remark", "", "Input");
         dbobj.dbManager.AddParameters(6, "@Assignedto", 0, "Input");
@@ -1729,9 +1727,9 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
         dbobj.dbManager.AddParameters(10, "@OutParaID", "inoutparam", "Output", 150);
         dbobj.dbManager.AddParameters(11, "@OutParaTable", "inoutparam", "Output", 150);
         dbobj.dbManager.ExecuteNonQuery(CommandType.StoredProcedure, "sp_tbSampleTest");
-        if (Convert.ToString(dbobj.dbManager.Parameters[9].Value.ToString().Trim()) == "1")
+        if (dbobj.dbManager.Parameters[9].Value.ToString().Trim() == "1")
         {
-            if (Convert.ToString(dbobj.dbManager.Parameters[10].Value.ToString().Trim()) != "")
+            if (dbobj.dbManager.Parameters[10].Value.ToString().Trim() != "")
             {
                 iTestID = Convert.ToInt32(dbobj.dbManager.Parameters[10].Value.ToString().Trim());
             }
@@ -1746,8 +1744,8 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
             dbobj.dbManager.Open();
             dbobj.dbManager.CreateParameters(7);
             dbobj.dbManager.AddParameters(0, "@flag", 3, "Input", 0);
-            dbobj.dbManager.AddParameters(1, "@TestID", Convert.ToInt32(iTestID), "Input", 0);
-            dbobj.dbManager.AddParameters(2, "@TestTypeID", Convert.ToInt32(testtypeid), "Input", 0);
+            dbobj.dbManager.AddParameters(1, "@TestID", iTestID, "Input", 0);
+            dbobj.dbManager.AddParameters(2, "@TestTypeID", testtypeid, "Input", 0);
             dbobj.dbManager.AddParameters(3, "@Quantity", 0, "Input", 0);
             dbobj.dbManager.AddParameters(4, "@ResultId", 0, "Output", 0);
             dbobj.dbManager.AddParameters(5, "@OutParaID", "inoutparam", "Output", 150);
@@ -1796,8 +1794,8 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
         dbobj.dbManager.CreateParameters(12);
         dbobj.dbManager.AddParameters(0, "@flag", 3, "Input", 0);
         dbobj.dbManager.AddParameters(1, "@TestMethodID", "0", "Input");
-        dbobj.dbManager.AddParameters(2, "@TestID", Convert.ToInt32(testid), "Input", 0);
-        dbobj.dbManager.AddParameters(3, "@TestTypeId", Convert.ToInt32(testtypeid), "Input", 0);
+        dbobj.dbManager.AddParameters(2, "@TestID", testid, "Input", 0);
+        dbobj.dbManager.AddParameters(3, "@TestTypeId", testtypeid, "Input", 0);
         dbobj.dbManager.AddParameters(4, "@Remark", "Satisfactory", "Input");
         dbobj.dbManager.AddParameters(5, "@UserID", "0", "Input");
         dbobj.dbManager.AddParameters(6, "@Observation", "--", "Input");
@@ -1810,7 +1808,7 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
 
         while (dbobj.dbManager.DataReader.Read())
         {
-            stestMethodnm = System.Convert.ToString(dbobj.dbManager.DataReader["TestMethodNm"].ToString());
+            stestMethodnm = dbobj.dbManager.DataReader["TestMethodNm"].ToString();
         }
 
         dbobj.dbManager.Close();
@@ -1829,8 +1827,8 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
         dbobj.dbManager.CreateParameters(12);
         dbobj.dbManager.AddParameters(0, "@flag", 7, "Input", 0);
         dbobj.dbManager.AddParameters(1, "@TestMethodID", "0", "Input");
-        dbobj.dbManager.AddParameters(2, "@TestID", Convert.ToInt32(testid), "Input", 0);
-        dbobj.dbManager.AddParameters(3, "@TestTypeId", Convert.ToInt32(testtypeid), "Input", 0);
+        dbobj.dbManager.AddParameters(2, "@TestID", testid, "Input", 0);
+        dbobj.dbManager.AddParameters(3, "@TestTypeId", testtypeid, "Input", 0);
         dbobj.dbManager.AddParameters(4, "@Remark", "Satisfactory", "Input");
         dbobj.dbManager.AddParameters(5, "@UserID", "0", "Input");
         dbobj.dbManager.AddParameters(6, "@Observation", "--", "Input");
@@ -1843,9 +1841,9 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
 
         while (dbobj.dbManager.DataReader.Read())
         {
-            if (Convert.ToString(dbobj.dbManager.DataReader["UserNm"].ToString()) != "")
+            if (dbobj.dbManager.DataReader["UserNm"].ToString() != "")
             {
-                strTesterName = Convert.ToString(dbobj.dbManager.DataReader["UserNm"].ToString());
+                strTesterName = dbobj.dbManager.DataReader["UserNm"].ToString();
             }
 
         }
@@ -1865,8 +1863,8 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
         dbobj.dbManager.CreateParameters(12);
         dbobj.dbManager.AddParameters(0, "@flag", 7, "Input", 0);
         dbobj.dbManager.AddParameters(1, "@TestMethodID", "0", "Input");
-        dbobj.dbManager.AddParameters(2, "@TestID", Convert.ToInt32(testid), "Input", 0);
-        dbobj.dbManager.AddParameters(3, "@TestTypeId", Convert.ToInt32(testtypeid), "Input", 0);
+        dbobj.dbManager.AddParameters(2, "@TestID", testid, "Input", 0);
+        dbobj.dbManager.AddParameters(3, "@TestTypeId", testtypeid, "Input", 0);
         dbobj.dbManager.AddParameters(4, "@Remark", "Satisfactory", "Input");
         dbobj.dbManager.AddParameters(5, "@UserID", "0", "Input");
         dbobj.dbManager.AddParameters(6, "@Observation", "--", "Input");
@@ -1878,9 +1876,9 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
         dbobj.dbManager.ExecuteReader(CommandType.StoredProcedure, "sp_tbTestMethod");
         while (dbobj.dbManager.DataReader.Read())
         {
-            if (Convert.ToString(dbobj.dbManager.DataReader["Remark"].ToString()) != "")
+            if (dbobj.dbManager.DataReader["Remark"].ToString() != "")
             {
-                stestremark = System.Convert.ToString(dbobj.dbManager.DataReader["Remark"].ToString());
+                stestremark = dbobj.dbManager.DataReader["Remark"].ToString();
             }
 
         }
@@ -1899,7 +1897,7 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
         dbobj.dbManager.Open();
         dbobj.dbManager.CreateParameters(15);
         dbobj.dbManager.AddParameters(0, "@flag", 24, "Input");
-        dbobj.dbManager.AddParameters(1, "@ItemID", Convert.ToInt32(ItemID), "Input", 0);
+        dbobj.dbManager.AddParameters(1, "@ItemID", ItemID, "Input", 0);
         dbobj.dbManager.AddParameters(2, "@ChallanID", "0", "Input");
         dbobj.dbManager.AddParameters(3, "@ItemNm", "", "Input");
         dbobj.dbManager.AddParameters(4, "@ItemDescription", "", "Input");
