@@ -782,19 +782,19 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
                     row.Controls.Add(cell);
                     tblsign.Controls.Add(row);
 
-                    HtmlTable tblresul = new HtmlTable();
-                    tblresul.Width = "100%";
-                    tblresul.CellPadding = 0;
-                    tblresul.CellSpacing = 0;
-                    tblresul.Style.Add("border-right-style", "none");
-                    tblresul.Style.Add("border-left-style", "none");
-                    tblresul.Style.Add("border-top-style", "none");
-                    tblresul.Style.Add("border-bottom-color", "black");
+                    HtmlTable tblconclusion = new HtmlTable();
+                    tblconclusion.Width = "100%";
+                    tblconclusion.CellPadding = 0;
+                    tblconclusion.CellSpacing = 0;
+                    tblconclusion.Style.Add("border-right-style", "none");
+                    tblconclusion.Style.Add("border-left-style", "none");
+                    tblconclusion.Style.Add("border-top-style", "none");
+                    tblconclusion.Style.Add("border-bottom-color", "black");
                     row = new HtmlTableRow();
                     cell = new HtmlTableCell();
                     cell.ColSpan = 5;
                     cell.Width = "100%";
-                    cell.Controls.Add(tblresul);
+                    cell.Controls.Add(tblconclusion);
                     row.Controls.Add(cell);
                     tblsign.Controls.Add(row);
 
@@ -838,7 +838,7 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
                     }
                     cell1.ColSpan = 3;
                     row.Controls.Add(cell1);
-                    tblresul.Controls.Add(row);
+                    tblconclusion.Controls.Add(row);
 
                     row = new HtmlTableRow();
                     cell = new HtmlTableCell();
@@ -1764,7 +1764,7 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
 
     public int getAtleastOneNumericParaDataType(int testtypeid)
     {
-        int count1 = 0;
+        int numericParaCount = 0;
         dbobj.dbManager.Open();
         dbobj.dbManager.CreateParameters(12);
         dbobj.dbManager.AddParameters(0, "@flag", 11, "Input", 0);
@@ -1779,11 +1779,11 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
         dbobj.dbManager.AddParameters(9, "@ResultId", "inoutparam", "Output", 150);
         dbobj.dbManager.AddParameters(10, "@OutParaID", "inoutparam", "Output", 150);
         dbobj.dbManager.AddParameters(11, "@OutParaTable", "inoutparam", "Output", 150);
-        count1 = Convert.ToInt32(dbobj.dbManager.ExecuteScalar(CommandType.StoredProcedure, "sp_tbTestParaMaster"));
+        numericParaCount = Convert.ToInt32(dbobj.dbManager.ExecuteScalar(CommandType.StoredProcedure, "sp_tbTestParaMaster"));
         dbobj.dbManager.Close();
         dbobj.dbManager.Dispose();
 
-        return count1;
+        return numericParaCount;
 
     }
 
@@ -1891,9 +1891,9 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
 
     }
 
-    public string getReportDate(int ItemID, string strstaus)
+    public string getReportDate(int ItemID, string strStatus)
     {
-        string dateretreport = "";
+        string datereport = "";
         dbobj.dbManager.Open();
         dbobj.dbManager.CreateParameters(15);
         dbobj.dbManager.AddParameters(0, "@flag", 24, "Input");
@@ -1905,18 +1905,18 @@ public class MasterForms_ChallanReport : System.Web.UI.Page
         dbobj.dbManager.AddParameters(6, "@Returnable", "0", "Input");
         dbobj.dbManager.AddParameters(7, "@Specification", "0", "Input");
         dbobj.dbManager.AddParameters(8, "@Grade", "", "Input");
-        dbobj.dbManager.AddParameters(9, "@Status", strstaus, "Input");
+        dbobj.dbManager.AddParameters(9, "@Status", strStatus, "Input");
         dbobj.dbManager.AddParameters(10, "@SpecimenID", "0", "Input");
         dbobj.dbManager.AddParameters(11, "@RegistrationDate", DateTime.Now, "Input");
         dbobj.dbManager.AddParameters(12, "@ResultId", 0, "Output");
         dbobj.dbManager.AddParameters(13, "@OutParaID", "inoutparam", "Output", 150);
         dbobj.dbManager.AddParameters(14, "@OutParaTable", "inoutparam", "Output", 150);
-        dateretreport = Convert.ToString(dbobj.dbManager.ExecuteScalar(CommandType.StoredProcedure, "sp_tbChallanItem"));
+        datereport = Convert.ToString(dbobj.dbManager.ExecuteScalar(CommandType.StoredProcedure, "sp_tbChallanItem"));
 
         dbobj.dbManager.Close();
         dbobj.dbManager.Dispose();
 
-        return dateretreport;
+        return datereport;
     }
 
 }
